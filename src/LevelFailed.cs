@@ -27,10 +27,9 @@ private float buildTexPageWidth = 1280f;
 	void Start () {
 Invoke("ShowAd",0.1f);
 
-		randomNumber = Random.Range(0,5);
-		// Integer Random.Range excludes the upper bound, so this picks 0 or 1 and the third time
-		// message is reachable only with a wider range.
-		randomNumber_2 = Random.Range(0,2);
+		randomNumber = Random.Range(0,6);
+		// Integer Random.Range excludes the upper bound, so this picks 0, 1 or 2.
+		randomNumber_2 = Random.Range(0,3);
 		randomNumber_3 = Random.Range(0,1);
 		
 		allTextures = transform.GetComponentsInChildren<GUITexture>();
@@ -44,7 +43,7 @@ Invoke("ShowAd",0.1f);
 		text.fontSize = Screen.width/30;
 		text_2.fontSize = Screen.width/25;
 
-		// Health 3 selects one of the crash messages; Random.Range(0,5) yields 0 to 4 here.
+		// Health 3 selects one of the crash messages; Random.Range(0,6) yields 0 to 5 here.
 		if(PlayerPrefs.GetInt("Health") == 3)
 		{
 			if(randomNumber == 0)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Loading1 : MonoBehaviour {
+public class Loading : MonoBehaviour {
 
 	public static string levelName = string.Empty;
 public GUITexture bar_1;
