@@ -230,7 +230,7 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			time += step;
-			List<MonoBehaviour> behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+			List<MonoBehaviour> behaviours = Behaviours();
 			foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started && b.gameObject.activeInHierarchy))
 			{
 				behaviour.started = true;
@@ -319,7 +319,7 @@ namespace UnityEngine
 		{
 			GameObject other = new GameObject(tag) { tag = tag };
 			Collider collider = other.AddComponent<Collider>();
-			foreach (MonoBehaviour behaviour in objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList()) { Call(behaviour, "OnTriggerEnter", collider); }
+			foreach (MonoBehaviour behaviour in Behaviours()) { Call(behaviour, "OnTriggerEnter", collider); }
 		}
 
 		public static void Reset()
@@ -337,6 +337,8 @@ namespace UnityEngine
 			Screen.height = 800;
 			Input.mousePosition = new Vector3();
 		}
+
+		static List<MonoBehaviour> Behaviours() { return objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList(); }
 
 		static void Call(MonoBehaviour behaviour, string method, params object[] arguments)
 		{
