@@ -8,7 +8,8 @@ public class Ads
 
 	public static void show(int page, int action)
 	{
-		shown.Add("page " + page + " action " + action);
-		Debug.Log("Ad shown: page " + page + " action " + action);
+		string ad = "page " + page + " action " + action;
+		shown.Add(ad);
+		Debug.Log("Ad shown: " + ad);
 	}
 }
