@@ -59,11 +59,11 @@ void ShowAd(){
 		// the screen any way still keeps the reward.
 		PlayerPrefs.SetInt("Total_Coins",total_Coins);
 		
-		// Time bonus by the saved "Time" value: above 50 gives 500, 31 to 50 gives 1000, 30 or
-		// less gives 1500.
-		if(PlayerPrefs.GetInt("Time") > 50){score_Bonus = 500;}
-		else if(PlayerPrefs.GetInt("Time") <= 50 && PlayerPrefs.GetInt("Time") > 30){score_Bonus = 1000;}
-		else if(PlayerPrefs.GetInt("Time") <= 30){score_Bonus = 1500;}
+		// Time bonus by the saved "Time" value (time left): above 50 gives 1500, above 30 up to 50
+		// gives 1000, 30 or less gives 500.
+		if(PlayerPrefs.GetFloat("Time") > 50){score_Bonus = 1500;}
+		else if(PlayerPrefs.GetFloat("Time") <= 50 && PlayerPrefs.GetFloat("Time") > 30){score_Bonus = 1000;}
+		else if(PlayerPrefs.GetFloat("Time") <= 30){score_Bonus = 500;}
 		
 		
 		level_Score = 1000;
@@ -239,7 +239,7 @@ void ShowAd(){
 		iTween.ScaleTo(star_3.gameObject,iTween.Hash("x",0,"y",0,"time",0.4,"delay",1.6,"easetype","easeOutQuint"));
 		iTween.FadeTo(star_3.gameObject,iTween.Hash("alpha",1,"time",0.3,"delay",1.6,"easetype","easeOutQuint"));
 		}
-		else if(PlayerPrefs.GetFloat("Time") <=10 && PlayerPrefs.GetInt("Time") > 5)
+		else if(PlayerPrefs.GetFloat("Time") <=10 && PlayerPrefs.GetFloat("Time") > 5)
 		{
 		iTween.ScaleTo(star_1.gameObject,iTween.Hash("x",0,"y",0,"time",0.4,"delay",0.8,"easetype","easeOutQuint"));
 		iTween.FadeTo(star_1.gameObject,iTween.Hash("alpha",1,"time",0.3,"delay",0.8,"easetype","easeOutQuint"));

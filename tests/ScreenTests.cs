@@ -46,7 +46,7 @@ public class ScreenTests
 		PlayerPrefs.SetInt("Unlock_Levels", 3);
 		PlayerPrefs.SetInt("Total_Coins", 5000);
 		PlayerPrefs.SetInt("Total_Score", 4000);
-		PlayerPrefs.SetInt("Time", 20);
+		PlayerPrefs.SetInt("Time", 60);
 		Open("LevelComplete");
 		Assert.Equal(new[] { 4, 15000, 6500 }, new[] { "Unlock_Levels", "Total_Coins", "Total_Score" }.Select(PlayerPrefs.GetInt));
 		Engine.Run(4);
@@ -54,9 +54,9 @@ public class ScreenTests
 	}
 
 	[Theory]
-	[InlineData(2, 51, 5000, 500)]
+	[InlineData(2, 51, 5000, 1500)]
 	[InlineData(4, 50, 10000, 1000)]
-	[InlineData(4, 30, 10000, 1500)]
+	[InlineData(4, 30, 10000, 500)]
 	public void LevelCompleteRewardsReplayLessAndBonusByTime(int level, int time, int coins, int bonus)
 	{
 		PlayerPrefs.SetInt("CurrentLevel", level);
@@ -85,6 +85,7 @@ public class ScreenTests
 	[Theory]
 	[InlineData(10.5f, 3)]
 	[InlineData(10f, 2)]
+	[InlineData(5.5f, 2)]
 	[InlineData(5f, 1)]
 	public void LevelCompleteStarCountFollowsTime(float time, int count)
 	{
