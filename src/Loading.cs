@@ -31,7 +31,7 @@ public GUITexture bar_1;
 		// Async progress stops at 0.9 until activation, so 0.1 is added to let the bar and label
 		// reach 100%, e.g. 0.45 shows 55%.
 		newProgress = (checkThisForProgress.progress +0.1f) * 100;
-		newProgress = (float)System.Math.Round((double)newProgress,0);
+		newProgress = (float)System.Math.Round(newProgress,0);
 		Debug.Log("Progress: " + checkThisForProgress.progress);
 		if(!checkThisForProgress.isDone)
 		{
