@@ -8,7 +8,7 @@ public GUITexture bar_1;
 	public GUIText percentage;
 	
 	private AsyncOperation checkThisForProgress;
-	private float diff;
+	private float barWidth;
 	
 	private float buildTextureWidth = 1280f;
 	private float buildTextureHeight = 800f;
@@ -20,7 +20,7 @@ public GUITexture bar_1;
 		// The scene to load is taken from the static levelName, which callers set before loading
 		// this scene.
 		checkThisForProgress = Application.LoadLevelAsync(levelName);
-		diff = this.bar_1.pixelInset.width;
+		barWidth = this.bar_1.pixelInset.width;
 		percentage.fontSize = Screen.width/30;
 	}
 	
@@ -37,7 +37,7 @@ public GUITexture bar_1;
 		{
 			// The inner bar's width is that fraction of the outer bar's scaled width read in
 			// Start.
-			this.bar_2.pixelInset = new Rect(this.bar_2.pixelInset.x,this.bar_2.pixelInset.y,(checkThisForProgress.progress + (0.1f)) * diff ,this.bar_2.pixelInset.height);
+			this.bar_2.pixelInset = new Rect(this.bar_2.pixelInset.x,this.bar_2.pixelInset.y,(checkThisForProgress.progress + (0.1f)) * barWidth ,this.bar_2.pixelInset.height);
 			percentage.GetComponent<GUIText>().text = ""+newProgress + "%";
 			
 		}
